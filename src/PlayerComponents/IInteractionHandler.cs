@@ -1,0 +1,10 @@
+namespace Game.PlayerComponents
+{
+    /// <summary>
+    /// A look target that reacts to the interact key.
+    /// </summary>
+    public interface IInteractionHandler
+    {
+        void OnInteract(Actor actor, float deltaTime);
+    }
+}
