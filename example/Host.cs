@@ -1,6 +1,7 @@
-using System;
 using System.Reflection;
 using Game;
+using Game.ItemComponents;
+using Game.PlayerComponents;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,12 +18,19 @@ namespace Example
         public static Button Play, Quit, Back;
         public static TMP_InputField PlayerName;
         public static TextMeshProUGUI TopPlayers;
-        public static RectTransform MainPanel, NamePanel;
+        public static RectTransform MainPanel, NamePanel, LivePanel, DeathPanel;
+        public static TextMeshProUGUI Watch, Filters, Collect, Score;
+        public static Button Return;
+        public static ItemFilter Filter;
+        public static ItemMask MaskItem;
+
+        public static InputSystem_Actions.PlayerActions Input => GameLogic.MainPlayer.InputActions.Player;
 
         public static void Register()
         {
             SceneManager.AddScene("menu", BuildMenu);
             SceneManager.AddScene("mapka", BuildMapka);
+            BuildActorPrefab();
         }
 
         public static void Run(int frames)
@@ -46,8 +54,64 @@ namespace Example
                 "rectPlay", NamePanel, "inputPlayerName", PlayerName, "buttonBack", Back, "topPlayers", TopPlayers);
         }
 
+        /// <summary>
+        /// The map: game logic, the HUD, the items along the player's way, then the player.
+        /// </summary>
         private static void BuildMapka()
         {
+            new GameObject("GameLogic").AddComponent<GameLogic>();
+            var canvas = Panel("HUD", null);
+            LivePanel = Panel("Live", canvas);
+            Watch = Ui<TextMeshProUGUI>("Watch", LivePanel);
+            Filters = Ui<TextMeshProUGUI>("Filters", LivePanel);
+            Collect = Ui<TextMeshProUGUI>("Collect", LivePanel);
+            DeathPanel = Panel("Death", canvas);
+            DeathPanel.gameObject.SetActive(false);
+            Score = Ui<TextMeshProUGUI>("Score", DeathPanel);
+            Return = Ui<Button>("Return", DeathPanel);
+            Set(canvas.gameObject.AddComponent<HUD>(), "textWatch", Watch, "textFilters", Filters, "textCollect", Collect,
+                "recthud", LivePanel, "rectDeath", DeathPanel, "buttonReturn", Return, "textScore", Score);
+
+            Filter = Place<ItemFilter>("Filter", 5, 0.5f);
+            MaskItem = Place<ItemMask>("Mask", 13, 0.5f);
+            Actor.Create();
+        }
+
+        /// <summary>
+        /// A placeholder box at (along, 0, along), on the diagonal the player walks.
+        /// </summary>
+        private static T Place<T>(string name, float along, float size) where T : Component
+        {
+            var box = new GameObject(name).AddComponent<BoxCollider>();
+            box.transform.position = new Vector3(along, 0, along);
+            box.size = new Vector3(size, size, size);
+            return box.gameObject.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// "Prefabs/Actor": the player's body and controllers, the mask glass renderer and the mask
+        /// model as a child, wired as the prefab holds them.
+        /// </summary>
+        private static void BuildActorPrefab()
+        {
+            var root = new GameObject("Actor");
+            Resources.Add("Prefabs/Actor", root);
+            var maskModel = new GameObject("Mask").transform;
+            maskModel.SetParent(root.transform);
+            var body = root.AddComponent<CharacterController>();
+            var actor = root.AddComponent<Actor>();
+            var mask = root.AddComponent<MaskController>();
+            var interaction = root.AddComponent<InteractionController>();
+            var move = root.AddComponent<MoveController>();
+            var cracks = root.AddComponent<MaskCrackEffect>();
+            var dirt = root.AddComponent<MaskDirtEffect>();
+            cracks.targetRenderer = dirt.targetRenderer = root.AddComponent<Renderer>();
+            actor.MaskController = mask;
+            actor.Interaction = interaction;
+            interaction.Actor = actor;
+            Set(mask, "actor", actor, "maskCrackEffect", cracks, "maskDirtEffect", dirt, "maskModel", maskModel);
+            Set(interaction, "hitScanPoint", root.transform);
+            Set(move, "actor", actor, "controller", body);
         }
 
         private static RectTransform Panel(string name, Transform parent)

@@ -1,6 +1,7 @@
 // The program's start: the host loads the menu, clicks through it and enters the game.
 using System;
 using Example;
+using Game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -21,3 +22,19 @@ Panels("Play");
 Host.PlayerName.text = args.Length > 0 ? args[0] : "Agent";
 Host.PlayerName.onSubmit.Invoke(Host.PlayerName.text);
 Console.WriteLine($"Active scene: {SceneManager.GetActiveScene().name}");
+
+Host.Run(1);
+void Hud() => Console.WriteLine($"HUD: {Host.Watch.text} | {Host.Filters.text} | prompt '{Host.Collect.text}'");
+Hud();
+Host.Input.Look.SetValue(new Vector2(90, 0));
+Host.Run(1);
+Host.Input.Look.SetValue(new Vector2(0, 0));
+Host.Input.Move.SetValue(new Vector2(0, 1));
+for (var i = 0; i < 100 && Host.Collect.text == ""; i++)
+    Host.Run(1);
+Host.Input.Move.SetValue(new Vector2(0, 0));
+Console.WriteLine($"Player at {GameLogic.MainPlayer.transform.position}");
+Hud();
+Host.Input.Interact.Press();
+Host.Run(2);
+Hud();

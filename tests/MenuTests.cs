@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Example;
 using Game;
+using Game.PlayerComponents;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -35,6 +36,17 @@ namespace Tests
             }
             SceneManager.LoadScene("menu");
             Host.Run(1);
+        }
+
+        /// <summary>
+        /// Submits a name from the menu, so "mapka" spawns the player; one frame runs the Starts.
+        /// </summary>
+        protected static Actor EnterGame(string name = "Ala")
+        {
+            Start();
+            Host.PlayerName.onSubmit.Invoke(name);
+            Host.Run(1);
+            return GameLogic.MainPlayer;
         }
     }
 
