@@ -26,6 +26,19 @@ namespace Example
 
         public static InputSystem_Actions.PlayerActions Input => GameLogic.MainPlayer.InputActions.Player;
 
+        /// <summary>
+        /// The crack count uploaded to the player's mask glass.
+        /// </summary>
+        public static float Cracks
+        {
+            get
+            {
+                var block = new MaterialPropertyBlock();
+                GameLogic.MainPlayer.GetComponent<Renderer>().GetPropertyBlock(block);
+                return block.GetFloat(Shader.PropertyToID("_CrackCount"));
+            }
+        }
+
         public static void Register()
         {
             SceneManager.AddScene("menu", BuildMenu);
@@ -73,16 +86,20 @@ namespace Example
                 "recthud", LivePanel, "rectDeath", DeathPanel, "buttonReturn", Return, "textScore", Score);
 
             Filter = Place<ItemFilter>("Filter", 5, 0.5f);
+            Set(Place<ZoneTrapDirt>("DirtTrap", 7, 1, true), "dirtOnEnter", 0.3f);
+            Place<ZoneRadiation>("Radiation", 10, 3, true);
             MaskItem = Place<ItemMask>("Mask", 13, 0.5f);
+            Place<ZoneSmog>("Smog", 17, 4, true);
             Actor.Create();
         }
 
         /// <summary>
         /// A placeholder box at (along, 0, along), on the diagonal the player walks.
         /// </summary>
-        private static T Place<T>(string name, float along, float size) where T : Component
+        private static T Place<T>(string name, float along, float size, bool trigger = false) where T : Component
         {
             var box = new GameObject(name).AddComponent<BoxCollider>();
+            box.isTrigger = trigger;
             box.transform.position = new Vector3(along, 0, along);
             box.size = new Vector3(size, size, size);
             return box.gameObject.AddComponent<T>();

@@ -38,3 +38,43 @@ Hud();
 Host.Input.Interact.Press();
 Host.Run(2);
 Hud();
+
+var player = GameLogic.MainPlayer;
+var mask = player.MaskController;
+void Walk(Func<bool> done)
+{
+    Host.Input.Move.SetValue(new Vector2(0, 1));
+    for (var i = 0; i < 400 && !done(); i++)
+        Host.Run(1);
+    Host.Input.Move.SetValue(new Vector2(0, 0));
+}
+void Mask() => Console.WriteLine($"Mask on: {mask.IsMaskOn}, durability {mask.Durability:0.##}, cracks {Host.Cracks}, dirt {mask.Dirt}");
+Host.Input.Mask.Press();
+Mask();
+Host.Input.Mask.Press();
+Mask();
+Walk(() => mask.Dirt > 0);
+Mask();
+Walk(() => mask.Durability < 100);
+Host.Run(100);
+Mask();
+Walk(() => Host.Collect.text != "");
+Host.Input.Interact.Press();
+Host.Run(1);
+Mask();
+Walk(() => mask.Filters < 2);
+for (var i = 0; i < 2000 && !player.IsDead; i++)
+    Host.Run(1);
+Console.WriteLine(Host.Score.text);
+
+Host.Return.onClick.Invoke();
+Host.Run(1);
+Console.WriteLine(Host.TopPlayers.text);
+Application.quitting += () =>
+{
+    Console.WriteLine("Application.quitting: the host stops.");
+    Environment.Exit(0);
+};
+Host.Quit.onClick.Invoke();
+Console.WriteLine("Quit did not stop the host.");
+return 1;

@@ -83,12 +83,14 @@ namespace Tests
             Assert.True(Host.Filter == null);
 
             player.MaskController.TakeDamage(40, null);
+            Assert.Equal(3, Host.Cracks);
             player.transform.position = new Vector3(12, 0, 12);
             Host.Run(1);
             Assert.Same(Host.MaskItem, player.Interaction.CurrentLookHandler);
             Host.Input.Interact.Press();
             Host.Run(1);
             Assert.Equal(100, player.MaskController.Durability);
+            Assert.Equal(0, Host.Cracks);
             Assert.True(Host.MaskItem == null);
 
             Host.Input.Look.SetValue(new Vector2(180, 0));

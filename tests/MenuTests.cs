@@ -48,6 +48,13 @@ namespace Tests
             Host.Run(1);
             return GameLogic.MainPlayer;
         }
+
+        protected static void RunUntil(System.Func<bool> done)
+        {
+            for (var i = 0; i < 1000 && !done(); i++)
+                Host.Run(1);
+            Assert.True(done());
+        }
     }
 
     public class MenuTests : GameTest
