@@ -29,10 +29,10 @@ public class InputSystem_Actions : IDisposable
 
     public class PlayerActions
     {
-        public InputAction Move { get; } = new InputAction("Move");
-        public InputAction Look { get; } = new InputAction("Look");
-        public InputAction Interact { get; } = new InputAction("Interact");
-        public InputAction Mask { get; } = new InputAction("Mask");
+        public InputAction Move { get; } = new InputAction();
+        public InputAction Look { get; } = new InputAction();
+        public InputAction Interact { get; } = new InputAction();
+        public InputAction Mask { get; } = new InputAction();
 
         internal InputAction[] All => new[] { Move, Look, Interact, Mask };
     }

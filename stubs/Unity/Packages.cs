@@ -58,13 +58,7 @@ namespace UnityEngine.InputSystem
         private object value;
         private int pressedFrame = -1;
 
-        public InputAction(string name = null)
-        {
-            this.name = name;
-        }
-
-        public string name { get; }
-        public bool enabled { get; private set; }
+        private bool enabled;
 
         public event Action<CallbackContext> performed;
 

@@ -78,7 +78,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -95,7 +94,7 @@ namespace UnityEngine
                 if (collider.Contains(ray.origin) || !collider.Intersects(ray, out var distance) || distance > maxDistance)
                     continue;
                 maxDistance = distance;
-                hitInfo = new RaycastHit { collider = collider, distance = distance };
+                hitInfo = new RaycastHit { collider = collider };
             }
             return hitInfo.collider != null;
         }
