@@ -1,4 +1,5 @@
-// The program's start: the host loads the menu, clicks through it and enters the game.
+// The program's start: the host loads the menu, clicks through it, plays the map to a death and
+// returns to the menu, then quits.
 using System;
 using Example;
 using Game;
@@ -29,10 +30,7 @@ Hud();
 Host.Input.Look.SetValue(new Vector2(90, 0));
 Host.Run(1);
 Host.Input.Look.SetValue(new Vector2(0, 0));
-Host.Input.Move.SetValue(new Vector2(0, 1));
-for (var i = 0; i < 100 && Host.Collect.text == ""; i++)
-    Host.Run(1);
-Host.Input.Move.SetValue(new Vector2(0, 0));
+Walk(() => Host.Collect.text != "");
 Console.WriteLine($"Player at {GameLogic.MainPlayer.transform.position}");
 Hud();
 Host.Input.Interact.Press();
