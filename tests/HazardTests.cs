@@ -22,6 +22,8 @@ namespace Tests
 
             mask.ApplyDirt(0.5f);
             Assert.Equal(0.5f, glass.GetFloat(MaskDirtEffect.ShaderPropertyDirtAmount));
+            mask.gameObject.SetActive(false);
+            mask.gameObject.SetActive(true);
             Host.Input.Mask.Press();
             Assert.False(mask.IsMaskOn);
             Assert.False(model.activeSelf);
@@ -33,6 +35,8 @@ namespace Tests
             mask.TakeDamage(100, null);
             Assert.False(mask.IsMaskOn);
             Assert.Equal(8, Host.Cracks);
+            Host.Input.Mask.Press();
+            Assert.False(mask.IsMaskOn);
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Tests
             try
             {
                 var player = EnterGame();
-                Assert.Equal(2, spawned);
+                Assert.Equal(1, spawned);
                 Assert.NotSame(Resources.Load<Actor>("Prefabs/Actor"), player);
                 Host.Run(10);
                 Assert.Equal(1.1f, GameLogic.GameTime, 3);
@@ -30,7 +30,7 @@ namespace Tests
                 Assert.Equal(0, GameLogic.GameTime);
                 Assert.Equal(0, GameLogic.GameScore);
                 Assert.Equal(0, GameLogic.CollectedItems);
-                Assert.Equal(3, spawned);
+                Assert.Equal(2, spawned);
 
                 GameLogic.HandleDespawnPlayer(player);
                 Assert.Null(GameLogic.MainPlayer);

@@ -18,14 +18,12 @@ namespace Game.PlayerComponents
         public InputSystem_Actions InputActions { get; set; }
         
         /// <summary>
-        /// Both this method and Awake call HandleSpawnPlayer, so the spawn event fires twice for
-        /// actors made here.
+        /// The copy's Awake reports the spawn through HandleSpawnPlayer.
         /// </summary>
         public static Actor Create() // spawner
         {
             var prefab = Resources.Load<Actor>("Prefabs/Actor");
             var actor = Instantiate(prefab);
-            GameLogic.HandleSpawnPlayer(actor);
             return actor;
         }
 
@@ -45,11 +43,18 @@ namespace Game.PlayerComponents
             }
         }
 
+        private void OnEnable()
+        {
+            InputActions.Enable();
+        }
+
         private void OnDisable()
         {
-            // The actions are disposed on every disable, so re-enabling the actor leaves them
-            // unusable.
             InputActions.Disable();
+        }
+
+        private void OnDestroy()
+        {
             InputActions.Dispose();
         }
 

@@ -30,12 +30,11 @@ namespace Game.PlayerComponents
         }
 
         /// <summary>
-        /// Taking the mask off also wipes dirt; there is no durability check, so a broken mask can
-        /// be put back on.
+        /// Taking the mask off also wipes dirt; a broken mask (durability 0) stays off.
         /// </summary>
         public void ToggleMask(bool value)
         {
-            IsMaskOn = value;
+            IsMaskOn = value && Durability > 0.0f;
             maskModel.gameObject.SetActive(IsMaskOn);
 
             if (!value)
