@@ -52,16 +52,15 @@ namespace Game.PlayerComponents
         }
 
         /// <summary>
-        /// The argument is a damage fraction 0–1, not a time step; it sets how many cracks should
-        /// exist.
+        /// The damage fraction 0–1 sets how many cracks should exist.
         /// </summary>
-        public void ApplyEffect(float deltaTime)
+        public void ApplyEffect(float damageFraction)
         {
-            float dt = Mathf.Clamp01(deltaTime);
+            float fraction = Mathf.Clamp01(damageFraction);
             // Upper bound never exceeds maxCracks or eight; with maxCracks 8 the cap is 8.
             int cap = Mathf.Clamp(maxCracks, 1, Mathf.Min(MaxCracksShader, maxCracks));
             // With cap 8, fraction 0.75 gives 6 cracks.
-            int desiredCount = Mathf.Clamp(Mathf.RoundToInt(dt * cap), 0, cap);
+            int desiredCount = Mathf.Clamp(Mathf.RoundToInt(fraction * cap), 0, cap);
 
             int canAdd = desiredCount - _cracks.Count;
             // Cracks are only ever added here; lower damage does not remove any until ClearEffect.
@@ -96,7 +95,7 @@ namespace Game.PlayerComponents
             _cracks.Add(new Crack { Uv = uv, Radius = radius, Seed = seed });
 
             // FIFO eviction when over cap
-            int cap = Mathf.Clamp(maxCracks, 1, Mathf.Min(MaxCracksShader, MaxCracksShader));
+            int cap = Mathf.Clamp(maxCracks, 1, MaxCracksShader);
             while (_cracks.Count > cap)
                 _cracks.RemoveAt(0);
 
@@ -110,7 +109,7 @@ namespace Game.PlayerComponents
         {
             _cracks.Clear();
             // Extra UVs past the cap are ignored.
-            int cap = Mathf.Min(uvs.Count, Mathf.Clamp(maxCracks, 1, Mathf.Min(MaxCracksShader, MaxCracksShader)));
+            int cap = Mathf.Min(uvs.Count, Mathf.Clamp(maxCracks, 1, MaxCracksShader));
             for (int i = 0; i < cap; i++)
                 _cracks.Add(new Crack { Uv = uvs[i], Radius = radius, Seed = random.Next(0,100000) });
             PushToShader();
