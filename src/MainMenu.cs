@@ -33,17 +33,17 @@ namespace Game
 
         private void DrawTopPlayers()
         {
-            var bulider = new StringBuilder($"Top agenci");
-            bulider.AppendLine();
+            var builder = new StringBuilder("Top agenci");
+            builder.AppendLine();
             var records = GameManager.GetTopDeathRecordsScore(5);
             foreach (var record in records)
             {
                 // TextMeshPro rich-text tags right-align each row; a name containing tags will be
                 // parsed as markup.
-                bulider.AppendLine($"<align=right>{record.Name}: {record.Score}</align>");
+                builder.AppendLine($"<align=right>{record.Name}: {record.Score}</align>");
             }
 
-            topPlayers.text = bulider.ToString();
+            topPlayers.text = builder.ToString();
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace Game
         /// </summary>
         private void OnPlayerNameSubmitted(string playerName)
         {
-            Game.GameLogic.PlayerName = playerName;
-            Game.GameManager.LoadScene("mapka");
+            GameLogic.PlayerName = playerName;
+            GameManager.LoadScene("mapka");
         }
 
         private void OnPlayButtonClicked()
