@@ -57,8 +57,8 @@ namespace Game.PlayerComponents
         public void ApplyEffect(float damageFraction)
         {
             float fraction = Mathf.Clamp01(damageFraction);
-            // Upper bound never exceeds maxCracks or eight; with maxCracks 8 the cap is 8.
-            int cap = Mathf.Clamp(maxCracks, 1, Mathf.Min(MaxCracksShader, maxCracks));
+            // The cap is maxCracks, held to 1–8; with maxCracks 8 the cap is 8.
+            int cap = Mathf.Clamp(maxCracks, 1, MaxCracksShader);
             // With cap 8, fraction 0.75 gives 6 cracks.
             int desiredCount = Mathf.Clamp(Mathf.RoundToInt(fraction * cap), 0, cap);
 
